@@ -3,6 +3,10 @@ using UnityEngine;
 
 [Serializable]
 public partial class Fps : MonoBehaviour {
+    float updateInterval;
+    double lastInterval;
+    int frames;
+    public float fps0;
     public Fps() => updateInterval = 0.5f;
     public virtual void Start()
     {

@@ -3,6 +3,13 @@ using UnityEngine;
 
 [Serializable]
 public partial class Player : MonoBehaviour {
+    public Transform[] lane;
+    public Transform[] grass;
+    public Transform empty;
+    public float distance;
+    Transform mainCam;
+    Vector3 previousMouse;
+    public bool jump;
     public Player() {
     }
     public virtual void Start()
