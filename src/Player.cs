@@ -95,7 +95,7 @@ public partial class Player : MonoBehaviour {
                         // vertical checks never run for them.
                         if (Vector2.Angle(Vector2.right, new Vector2(Input.mousePosition.x, Input.mousePosition.y) - new Vector2(previousMouse.x, previousMouse.y)) <= 45)
                         {
-                            print("Jump Left");
+                            print("Jump Right");
                             return;
                         }
                     }
@@ -103,7 +103,7 @@ public partial class Player : MonoBehaviour {
                     {
                         if (Vector2.Angle(-Vector2.right, new Vector2(Input.mousePosition.x, Input.mousePosition.y) - new Vector2(previousMouse.x, previousMouse.y)) <= 45)
                         {
-                            print("Jump Right");
+                            print("Jump Left");
                             return;
                         }
                     }
