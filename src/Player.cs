@@ -24,10 +24,10 @@ public partial class Player : MonoBehaviour {
         {
             this.animation.Play(this.animation.clip.name);
         }
-        else
+        else if (this.rigidbody.velocity.y <= 0)
         {
-            // At or below 0.18 the runner counts as grounded, so forward speed is reset to 2 and
-            // the jump flag cleared.
+            // At or below 0.18 and not rising from a jump, the runner counts as grounded, so
+            // forward speed is reset to 2 and the jump flag cleared.
             this.rigidbody.velocity = transform.forward * 2;
             jump = false;
         }

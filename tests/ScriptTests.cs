@@ -93,6 +93,8 @@ public class ScriptTests
         Assert.Equal(player.empty.forward * 4, player.rigidbody.velocity);
         Assert.True(player.jump);
         Frame(false, true, 100, 200);
+        Assert.Equal(player.empty.forward * 4, player.rigidbody.velocity);
+        Assert.True(player.jump);
         player.transform.position = new Vector3(0, 0.5f, 0);
         Swipe(100, 100, 100, 150);
         Assert.Equal("Jump Up\n", output.ToString());
