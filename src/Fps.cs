@@ -11,7 +11,7 @@ public partial class Fps : MonoBehaviour {
     public virtual void Start()
     {
         // Raises the frame-rate cap to 300 frames per second.
-        Application.targetFrameRate = (int)300f;
+        Application.targetFrameRate = 300;
     }
     
     public virtual void Update()
