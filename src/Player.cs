@@ -31,12 +31,11 @@ public partial class Player : MonoBehaviour {
             this.rigidbody.velocity = transform.forward * 2;
             jump = false;
         }
-        Ray ray;
         mainCam.position = new Vector3(transform.position.x, mainCam.position.y, mainCam.position.z);
         // Camera keeps its own height but tracks the runner's x and stays 0.557413 units behind it
         // in z.
         mainCam.position = new Vector3(mainCam.position.x, mainCam.position.y, transform.position.z - 0.557413f);
-        ray = new Ray(transform.position, -Vector3.up);
+        var ray = new Ray(transform.position, -Vector3.up);
         Debug.DrawLine(ray.origin, ray.GetPoint(distance), Color.green);
         // Two segments per row leapfrog: once the camera is 16 units past one, it moves 32 beyond
         // the other, keeping a segment ahead. Lanes 2 and 3 shift alongside lanes 0 and 1.
