@@ -49,7 +49,7 @@ for (var frame = 1; (line = Console.ReadLine()) != null; frame++)
     fps.Update();
 
     if (frame % 50 == 0)
-        Console.WriteLine($"{frame} fps {fps.fps0:F0} runner {P(player.transform.position)} camera {P(cam.position)} " +
+        Console.WriteLine($"{frame} fps {fps.fps:F0} runner {P(player.transform.position)} camera {P(cam.position)} " +
             $"lanes {string.Join(" ", player.lane.Select(t => t.position.z))} grass {string.Join(" ", player.grass.Select(t => t.position.z))} clip {player.animation.playing}");
 }
 

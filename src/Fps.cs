@@ -6,7 +6,7 @@ public partial class Fps : MonoBehaviour {
     float updateInterval;
     double lastInterval;
     int frames;
-    public float fps0;
+    public float fps;
     public Fps() => updateInterval = 0.5f;
     public virtual void Start()
     {
@@ -22,7 +22,7 @@ public partial class Fps : MonoBehaviour {
         {
             // Rate is frames counted since the last sample divided by elapsed real seconds; e.g.
             // 150 frames over 0.5 s gives 300.
-            fps0 = (float)(frames / (timeNow - lastInterval));
+            fps = (float)(frames / (timeNow - lastInterval));
             frames = 0;
             lastInterval = timeNow;
         }

@@ -48,7 +48,7 @@ public class ScriptTests
         {
             Time.realtimeSinceStartup = time;
             fps.Update();
-            Assert.Equal(rate, fps.fps0, 3);
+            Assert.Equal(rate, fps.fps, 3);
         }
     }
 
